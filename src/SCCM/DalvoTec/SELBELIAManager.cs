@@ -22,6 +22,7 @@ using IXVEVO.Selbelia.Web.ReportsMgmt;
 using IXVEVO.Selbelia.Web.SystemMgmt;
 using IXVEVO.Selbelia.Web.TaskMgmt;
 using Newtonsoft.Json;
+using Device = IXVEVO.Selbelia.Web.DeviceMgmt.Device;
 
 namespace IXVEVO.SCCM.DalvoTec
 {    
@@ -784,7 +785,7 @@ namespace IXVEVO.SCCM.DalvoTec
             return Task.Factory.StartNew(() => {
                 var jsonSettings = new JsonSerializerSettings() { ContractResolver = new ForceJSONSerializePrivatesResolver(), NullValueHandling = NullValueHandling.Ignore };
                 try {
-                    if (param.reportType == ReportsReportTypes.PolicyExecutive) {
+                    if (param.reportType == ReportType.Executive) {
                         var exec = new ExecutiveSummaryReport();
                         exec.groupId = param.groupId;
                         var task = ExecuteSMAPIBinaryAsyncAndSave(selbeliaAPI.info[CMD.ExportExecutiveSummaryReportsAsPdf], JsonConvert.SerializeObject(exec, jsonSettings), pdfpath);
