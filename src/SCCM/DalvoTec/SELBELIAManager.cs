@@ -102,7 +102,7 @@ namespace IXVEVO.SCCM.DalvoTec
                 return null;
             }
 
-            URL = SMURL.ToString();
+            URL = SMURL.ToString().TrimEnd('/');
             selbeliaAPI = new HPSMAPI();
 
             EnableTrustedHosts();            
