@@ -20,8 +20,13 @@ namespace Example
             var password = args.Length > 2 ? args[2] : "admin";
 
             var manager = SELBELIAManager.Instance.Initialize(url);
-            if (!manager.SignIn(userName, password).Result) {
-                Console.WriteLine("Sign-in failed");
+            try {
+                if (!manager.SignIn(userName, password).Result) {
+                    Console.WriteLine("Sign-in failed");
+                    return 1;
+                }
+            } catch (AggregateException ex) {
+                Console.WriteLine("Sign-in failed: {0}", ex.Flatten().InnerException.GetBaseException().Message);
                 return 1;
             }
             Console.WriteLine("Signed in to {0} as {1}", url, userName);
