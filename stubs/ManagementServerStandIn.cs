@@ -171,7 +171,7 @@ namespace StandIn
                 case "POST discoveryjobs":
                     return Discover(Read<DiscoveryJob>(body));
                 case "GET devices":
-                    return devices.Select(d => WithGroups(d)).ToList();
+                    return devices.Select(WithGroups).ToList();
                 case "DELETE devices":
                     foreach (var device in Read<List<string>>(body).Select(FindDevice).ToList()) {
                         devices.Remove(device);
@@ -627,7 +627,7 @@ namespace StandIn
         private JObject FindTask(string id, string type)
         {
             JObject task;
-            if (id == null || !tasks.TryGetValue(id, out task) || (string)task["type"] != type) {
+            if (!tasks.TryGetValue(id, out task) || (string)task["type"] != type) {
                 throw new StatusException(404);
             }
             return task;
