@@ -73,6 +73,7 @@ namespace Backend.Tests
 
             manager.ExportSummaryReportsAsPdf(Path.Combine(folder, "executive.pdf"), new DeviceSummaryReport { reportType = ReportType.Executive, groupId = group.id }).Wait();
             Assert.EndsWith("/exportExecutiveSummaryReportsAsPdf", Server.LastPath);
+            File.WriteAllText(Path.Combine(folder, "summary.pdf"), "an older report");
             manager.ExportSummaryReportsAsPdf(Path.Combine(folder, "summary.pdf"), new DeviceSummaryReport { reportType = ReportType.Assessed, groupId = group.id }).Wait();
             Assert.EndsWith("/exportSummaryReportsAsPdf", Server.LastPath);
 
@@ -80,6 +81,7 @@ namespace Backend.Tests
             var summary = Encoding.ASCII.GetString(File.ReadAllBytes(Path.Combine(folder, "summary.pdf")));
             Assert.StartsWith("%PDF-", executive);
             Assert.Contains("(Executive summary: Assessed) '", executive);
+            Assert.StartsWith("%PDF-", summary);
             Assert.Contains("(Summary report: Assessed) '", summary);
             Assert.EndsWith("%%EOF\n", summary);
         }

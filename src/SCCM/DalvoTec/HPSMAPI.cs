@@ -53,9 +53,7 @@ namespace IXVEVO.SCCM.DalvoTec
             // "api/v1/Policies/{0}" with id 42 gives "api/v1/Policies/42".
             AddInfo(CMD.SavePolicy, "api/v1/Policies/{0}", "PUT");
             AddInfo(CMD.GetPolicy, "api/v1/Policies/{0}", "GET");
-            // This path has no "v1" segment, unlike every other route in the table, and it differs
-            // from DeletePolicyURI below.
-            AddInfo(CMD.DeletePolicy, "api/Policies/{0}", "DELETE");
+            AddInfo(CMD.DeletePolicy, "api/v1/Policies/{0}", "DELETE");
 
             AddInfo(CMD.GetGroups, "api/v1/Groups", "GET");
             AddInfo(CMD.CreateGroup, "api/v1/Groups", "POST");

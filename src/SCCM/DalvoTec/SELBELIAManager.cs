@@ -154,20 +154,7 @@ namespace IXVEVO.SCCM.DalvoTec
 
         public void EnableTrustedHosts()
         {
-            ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, errors) => {                
-                if (errors == System.Net.Security.SslPolicyErrors.None) {
-                    return true;
-                }
-
-                var url = URL;
-                if (URL.ToLower().Contains("https://")) {
-                    url = url.ToLower().Replace("https://", "");
-                }
-
-                // ReSharper disable once UseArrayEmptyMethod
-                var trustHosts = new[] { url };
-                return sender is HttpWebRequest request && Enumerable.Contains(trustHosts, request.RequestUri.Host);
-            };
+            ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, errors) => errors == System.Net.Security.SslPolicyErrors.None;
         }
 
         public Task<bool> SignIn(string UserName, string Password)
@@ -1442,7 +1429,7 @@ namespace IXVEVO.SCCM.DalvoTec
                         dirSecurity.AddAccessRule(new FileSystemAccessRule("Users", FileSystemRights.FullControl, AccessControlType.Allow));
                         Directory.CreateDirectory(pdfDirectory, dirSecurity);
                     }
-                    fs = new FileStream(pdfpath, FileMode.Append);
+                    fs = new FileStream(pdfpath, FileMode.Create);
 
                     do {
                         // ReSharper disable once PossibleNullReferenceException
