@@ -87,7 +87,7 @@ namespace IXVEVO.SCCM.DalvoTec
             }
 
             IsInitialized = true;
-            errorCode = (int)0;
+            errorCode = 0;
             return this;
         }
 
@@ -254,9 +254,9 @@ namespace IXVEVO.SCCM.DalvoTec
         }     
 
         // ReSharper disable once UnusedMethodReturnValue.Global
-        public Task<IXVEVO.Selbelia.Web.TaskMgmt.Job> VerifyJobs(VerifyDevices verify)
+        public Task<Job> VerifyJobs(VerifyDevices verify)
         {
-            return Task<IXVEVO.Selbelia.Web.TaskMgmt.Job>.Factory.StartNew(() => {
+            return Task<Job>.Factory.StartNew(() => {
                 var jsonSettings = new JsonSerializerSettings() { ContractResolver = new ForceJSONSerializePrivatesResolver(), NullValueHandling = NullValueHandling.Ignore };
                 try {
                     string param = JsonConvert.SerializeObject(verify, jsonSettings);
@@ -375,7 +375,6 @@ namespace IXVEVO.SCCM.DalvoTec
         {
             var jsonSettings = new JsonSerializerSettings() { ContractResolver = new ForceJSONSerializePrivatesResolver(), NullValueHandling = NullValueHandling.Ignore };
             try {
-                var policyconfigitem = new PolicyConfigItem();
                 return JsonConvert.DeserializeObject<PolicyConfigItem>(param.policyConfigItems, jsonSettings);
             } catch (Exception ex) {
             }
@@ -412,8 +411,7 @@ namespace IXVEVO.SCCM.DalvoTec
                         task.Wait();
                         var devices = JsonConvert.DeserializeObject<Devices>(task.Result, jsonSettings);
 
-                        var groups = new List<Group>();
-                        groups = JsonConvert.DeserializeObject<List<Group>>(result, jsonSettings);
+                        var groups = JsonConvert.DeserializeObject<List<Group>>(result, jsonSettings);
                         if (groups.Count > 0) {
                             foreach (var group in groups) {
                                 if (group.groupType == "RootAllDevices") {
