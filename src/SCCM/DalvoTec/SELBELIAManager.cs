@@ -245,7 +245,6 @@ namespace IXVEVO.SCCM.DalvoTec
                 try {
                     var task = ExecuteSMAPIAsync(selbeliaAPI.info[CMD.DeleteDevices], JsonConvert.SerializeObject(deviceIDs, jsonSettings));
                     task.Wait();
-                    var result = task.Result;
 
                 } catch (Exception ex) {
                     throw;
@@ -326,7 +325,6 @@ namespace IXVEVO.SCCM.DalvoTec
 
                     var task = ExecuteSMAPIAsync(selbeliaAPI.info[CMD.SavePolicy], JsonConvert.SerializeObject(policy, jsonSettings));
                     task.Wait();
-                    var result = task.Result;
                 } catch (Exception ex) {
                     throw;
                 }
@@ -390,7 +388,6 @@ namespace IXVEVO.SCCM.DalvoTec
 
                     var task = ExecuteSMAPIAsync(selbeliaAPI.info[CMD.DeletePolicy], null);
                     task.Wait();
-                    var result = task.Result;                    
 
                 } catch (Exception ex) {
                     throw;
@@ -458,7 +455,6 @@ namespace IXVEVO.SCCM.DalvoTec
 
                     var task = ExecuteSMAPIAsync(selbeliaAPI.info[CMD.DeleteGroup], null);
                     task.Wait();
-                    var result = task.Result;
 
                 } catch (Exception ex) {
                     throw;
@@ -476,7 +472,6 @@ namespace IXVEVO.SCCM.DalvoTec
 
                     var task = ExecuteSMAPIAsync(selbeliaAPI.info[CMD.UpdateGroup], JsonConvert.SerializeObject(param, jsonSettings));
                     task.Wait();
-                    var result = task.Result;
 
                 } catch (Exception ex) {
                     throw;
@@ -493,7 +488,6 @@ namespace IXVEVO.SCCM.DalvoTec
 
                     var task = ExecuteSMAPIAsync(selbeliaAPI.info[CMD.AddDevicesToGroup], JsonConvert.SerializeObject(deviceIDs, jsonSettings));
                     task.Wait();
-                    var result = task.Result;
 
                 } catch (Exception ex) {
                     throw;
@@ -510,7 +504,6 @@ namespace IXVEVO.SCCM.DalvoTec
 
                     var task = ExecuteSMAPIAsync(selbeliaAPI.info[CMD.RemoveDevicesFromGroup], JsonConvert.SerializeObject(removeDevice, jsonSettings));
                     task.Wait();
-                    var result = task.Result;
 
                 } catch (Exception ex) {
                     throw;
@@ -565,7 +558,6 @@ namespace IXVEVO.SCCM.DalvoTec
 
                     var task = ExecuteSMAPIAsync(selbeliaAPI.info[CMD.UpdateAssessmentTask], JsonConvert.SerializeObject(param, jsonSettings));
                     task.Wait();
-                    var result = task.Result;
 
                 } catch (Exception ex) {
                     throw;
@@ -620,7 +612,6 @@ namespace IXVEVO.SCCM.DalvoTec
 
                     var task = ExecuteSMAPIAsync(selbeliaAPI.info[CMD.UpdateAssessmentAndRemediationTask], JsonConvert.SerializeObject(param, jsonSettings));
                     task.Wait();
-                    var result = task.Result;
 
                 } catch (Exception ex) {
                     throw;
@@ -663,7 +654,6 @@ namespace IXVEVO.SCCM.DalvoTec
                 try {
                     var task = ExecuteSMAPIAsync(selbeliaAPI.info[CMD.DeleteJobs], JsonConvert.SerializeObject(taskid, jsonSettings));
                     task.Wait();
-                    var result = task.Result;
 
                 } catch (Exception ex) {
                     throw;
@@ -794,7 +784,6 @@ namespace IXVEVO.SCCM.DalvoTec
                 try {
                     var task = ExecuteSMAPIAsync(selbeliaAPI.info[CMD.SetGlobalCredentials], JsonConvert.SerializeObject(param, jsonSettings));
                     task.Wait();
-                    var result = task.Result;
 
                 } catch (Exception ex) {
                     throw;
@@ -827,7 +816,6 @@ namespace IXVEVO.SCCM.DalvoTec
                 try {
                     var task = ExecuteSMAPIAsync(selbeliaAPI.info[CMD.SetMultiDeviceCredentials], JsonConvert.SerializeObject(param, jsonSettings));
                     task.Wait();
-                    var result = task.Result;
 
                 } catch (Exception ex) {
                     throw;
@@ -844,7 +832,6 @@ namespace IXVEVO.SCCM.DalvoTec
 
                     var task = ExecuteSMAPIAsync(selbeliaAPI.info[CMD.SetDeviceCredentials], JsonConvert.SerializeObject(param, jsonSettings));
                     task.Wait();
-                    var result = task.Result;
                     
                 } catch (Exception ex) {
                     throw;
@@ -881,7 +868,6 @@ namespace IXVEVO.SCCM.DalvoTec
 
                     var task = ExecuteSMAPIAsync(selbeliaAPI.info[CMD.CopyAndPasteDeviceCredentials], JsonConvert.SerializeObject(to, jsonSettings));
                     task.Wait();
-                    var result = task.Result;
                     
                 } catch (Exception ex) {
                     throw;
@@ -919,7 +905,6 @@ namespace IXVEVO.SCCM.DalvoTec
 
                     var task = ExecuteSMAPIAsync(selbeliaAPI.info[CMD.UpdateSMTPSettings], JsonConvert.SerializeObject(param, jsonSettings));
                     task.Wait();
-                    var result = task.Result;
 
                 } catch (Exception ex) {
                     throw;
@@ -974,7 +959,6 @@ namespace IXVEVO.SCCM.DalvoTec
                 try {
                     var task = ExecuteSMAPIAsync(selbeliaAPI.info[CMD.EnableTLSEnforcement], JsonConvert.SerializeObject(param, jsonSettings));
                     task.Wait();
-                    var result = task.Result;
 
                 } catch (Exception ex) {
                     throw;
@@ -989,7 +973,6 @@ namespace IXVEVO.SCCM.DalvoTec
                 try {
                     var task = ExecuteSMAPIAsync(selbeliaAPI.info[CMD.DisableTLSEnforcement], JsonConvert.SerializeObject(param, jsonSettings));
                     task.Wait();
-                    var result = task.Result;
 
                 } catch (Exception ex) {
                     throw;
@@ -1006,7 +989,6 @@ namespace IXVEVO.SCCM.DalvoTec
 
                     var task = ExecuteSMAPIAsync(selbeliaAPI.info[CMD.ChangePolicyLockStatus], JsonConvert.SerializeObject(param, jsonSettings));
                     task.Wait();
-                    var result = task.Result;
                 
                 } catch (Exception ex) {
                     throw;
@@ -1061,7 +1043,6 @@ namespace IXVEVO.SCCM.DalvoTec
 
                     var task = ExecuteSMAPIAsync(selbeliaAPI.info[CMD.UpdateAppSettings], JsonConvert.SerializeObject(param, jsonSettings));
                     task.Wait();
-                    var result = task.Result;
                 
                 } catch (Exception ex) {
                     throw;
