@@ -1285,9 +1285,9 @@ namespace IXVEVO.SCCM.DalvoTec
                         }
                         httprequest.ContentLength = postBytes.Length;
 
-                        var stypetask = httprequest.GetRequestStreamAsync();
-                        stypetask.Wait();
-                        dataStream = stypetask.Result;                        
+                        var requeststreamtask = httprequest.GetRequestStreamAsync();
+                        requeststreamtask.Wait();
+                        dataStream = requeststreamtask.Result;                        
                         dataStream.Write(postBytes, 0, postBytes.Length);                        
                     }
                     
@@ -1347,12 +1347,12 @@ namespace IXVEVO.SCCM.DalvoTec
                 }
 
                 // ReSharper disable once NotAccessedVariable
-                byte[] Result = null;
+                byte[] buffer = null;
                 // ReSharper disable once NotAccessedVariable
                 HttpWebResponse response = null;
                 Stream dataStream = null;
 
-                int offset = 0;
+                int count = 0;
                 int result = 0;
                 FileStream fs = null;
 
@@ -1384,9 +1384,9 @@ namespace IXVEVO.SCCM.DalvoTec
                         }
                         httprequest.ContentLength = postBytes.Length;
 
-                        var stypetask = httprequest.GetRequestStreamAsync();
-                        stypetask.Wait();
-                        dataStream = stypetask.Result;
+                        var requeststreamtask = httprequest.GetRequestStreamAsync();
+                        requeststreamtask.Wait();
+                        dataStream = requeststreamtask.Result;
                         dataStream.Write(postBytes, 0, postBytes.Length);
                     }
 
@@ -1400,7 +1400,7 @@ namespace IXVEVO.SCCM.DalvoTec
                     var stream = response.GetResponseStream();
 
                     var reader = new BinaryReader(stream);
-                    Result = new byte[1024];
+                    buffer = new byte[1024];
 
                     var pdfDirectory = Path.GetDirectoryName(pdfpath);
                     if (!string.IsNullOrEmpty(pdfDirectory) && !Directory.Exists(pdfDirectory)) {
@@ -1412,11 +1412,11 @@ namespace IXVEVO.SCCM.DalvoTec
 
                     do {
                         // ReSharper disable once PossibleNullReferenceException
-                        offset = reader.Read(Result, 0, 1024);
+                        count = reader.Read(buffer, 0, buffer.Length);
                         // ReSharper disable once PossibleNullReferenceException
-                        fs.Write(Result, 0, offset);
-                        result += offset;
-                    } while (offset != 0);
+                        fs.Write(buffer, 0, count);
+                        result += count;
+                    } while (count != 0);
 
 
                     fs.Close();
